@@ -71,8 +71,11 @@ public class EnemyDamage : MonoBehaviour {
 	IEnumerator timedie()
 	{
 		yield return new WaitForSeconds (3);
+		if (dead)
+			yield break;
 		Killed += 1;
 		timeaimdead = true;
 		Destroy(this.gameObject, 0.8f);
+		dead = true;
 	}
 }

@@ -22,9 +22,11 @@ public class sniper_EnemyDamage : MonoBehaviour {
 
     public int NewSoldier_num;
     public static int sniperKilled;
+    private float fullHitPoints;
 
     // Use this for initialization
 	void Start () {
+		fullHitPoints = hitPoints;
 	}
 	
 	// Update is called once per frame
@@ -68,8 +70,9 @@ public class sniper_EnemyDamage : MonoBehaviour {
         {
             Debug.Log("inside Loop");
             // This clones the current object, so the clone keeps this enemy's settings and its
-            // lowered budget.
-            Instantiate(gameObject, inst_point.transform.position, inst_point.transform.rotation);
+            // budget, with the hit points it started with.
+            GameObject copy = (GameObject)Instantiate(gameObject, inst_point.transform.position, inst_point.transform.rotation);
+            copy.GetComponent<sniper_EnemyDamage>().hitPoints = fullHitPoints;
         }
         to_instantiate_updte--;
         Destroy(gameObject);

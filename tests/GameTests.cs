@@ -184,9 +184,13 @@ public class GameTests {
 		enemy.selftime1 = 1f;
 		Assert.InRange(Until(() => EnemyDamage.Killed == 1, 5f), 3.96f, 4.06f);
 		Assert.True(EnemyDamage.timeaimdead);
+		enemy.ApplyDamage(100f);
 		Assert.InRange(Until(() => !enemy.gameObject, 1f), 0.78f, 0.82f);
 		Run(3f);
 		Assert.Equal(1, EnemyDamage.Killed);
+		new GameObject("Enemy").AddComponent<EnemyDamage>().selftime1 = 0.5f;
+		Run(5f);
+		Assert.Equal(2, EnemyDamage.Killed);
 	}
 
 	[Fact]
@@ -222,6 +226,9 @@ public class GameTests {
 		Assert.Equal(1f, Scene.objects.Single(go => go.name == "Ragdoll" && go.activeSelf).transform.position.x);
 		GameObject copy = Scene.objects.Single(go => go.name == "Sniper");
 		Assert.Equal(10f, copy.transform.position.x);
+		copy.GetComponent<sniper_EnemyDamage>().ApplyDamage(60f);
+		Run(0.02f);
+		Assert.Equal(1, Count("Sniper"));
 		copy.GetComponent<sniper_EnemyDamage>().ApplyDamage(150f);
 		Run(0.02f);
 		Assert.Equal(0, Count("Sniper"));
