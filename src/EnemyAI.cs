@@ -107,9 +107,9 @@ public class EnemyAI : MonoBehaviour {
 		if(currentFrame == 0)
 		{
 			// Instantiate sound prefab
-			GameObject gun = Instantiate(shootSound, this.transform.position, this.transform.rotation)as GameObject;
+			Instantiate(shootSound, this.transform.position, this.transform.rotation);
 			// Instantiate bullets prefab
-			GameObject obj = Instantiate(bulletInstantiate, aimPoint.transform.position, aimPoint.transform.rotation)as GameObject;
+			Instantiate(bulletInstantiate, aimPoint.transform.position, aimPoint.transform.rotation);
 			
 			ApplyDamageToPlayer();
 			// The aim set here takes effect on the next shot, not the one just fired.
