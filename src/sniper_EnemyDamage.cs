@@ -71,7 +71,7 @@ public class sniper_EnemyDamage : MonoBehaviour {
             Debug.Log("inside Loop");
             // This clones the current object, so the clone keeps this enemy's settings and its
             // budget, with the hit points it started with.
-            GameObject copy = (GameObject)Instantiate(gameObject, inst_point.transform.position, inst_point.transform.rotation);
+            GameObject copy = Instantiate(gameObject, inst_point.transform.position, inst_point.transform.rotation);
             copy.GetComponent<sniper_EnemyDamage>().hitPoints = fullHitPoints;
         }
         to_instantiate_updte--;

@@ -23,8 +23,8 @@ public class Object {
 
 	/// A copy of the game object with copies of its components as they are now, placed there, active
 	/// and awake at once; it starts on its first frame.
-	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-		GameObject source = (GameObject)original;
+	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
+		GameObject source = original as GameObject;
 		GameObject copy = new GameObject(source.name);
 		copy.transform.position = position;
 		copy.transform.rotation = rotation;
@@ -36,7 +36,7 @@ public class Object {
 		}
 		foreach (Component component in copy.components)
 			Scene.Call(component, "Awake");
-		return copy;
+		return (T)(Object)copy;
 	}
 }
 
