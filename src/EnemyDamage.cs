@@ -8,9 +8,9 @@ public class EnemyDamage : MonoBehaviour {
 	public bool hit = false;
 	public bool dead = false;
 	public static int Score1 = 0;
-	public static int temp2 = 1;
+	public static int totalScore = 1;
 	public static int Killed = 0;
-	public static int killTocmplte = 0;
+	public static int killToComplete = 0;
 	public static bool aimdead = false;
 	public float selftimer;
 	public float selftime1;
@@ -60,9 +60,9 @@ public class EnemyDamage : MonoBehaviour {
 	public void Die()
 	{
 		Killed += 1;
-		killTocmplte++;
+		killToComplete++;
 		// Adds the last value passed to score1.
-		temp2 += Score1;
+		totalScore += Score1;
 		aimdead = true;
 		Destroy(this.gameObject, 0.1f);
 		dead = true;

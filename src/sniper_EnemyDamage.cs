@@ -15,7 +15,7 @@ public class sniper_EnemyDamage : MonoBehaviour {
     public static int Killed;
 
     public static int Scene_num_static = 0;
-    public static float temp2;
+    public static float totalScore;
     public Transform inst_point;
     public int to_instantiate_updte;
     public int Eotrack;
@@ -59,7 +59,7 @@ public class sniper_EnemyDamage : MonoBehaviour {
     {
         // Score1 is static, so every kill adds the last value set through score1, whichever enemy
         // set it.
-        temp2 = temp2 + Score1;
+        totalScore = totalScore + Score1;
         Killed++;
         Instantiate(ragdoll, transform.position, transform.rotation);
         Debug.Log("beforeLoop");

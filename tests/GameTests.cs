@@ -14,12 +14,12 @@ public class GameTests {
 		Scene.Clear();
 		EnemyAI.alert = false;
 		EnemyDamage.Killed = 0;
-		EnemyDamage.killTocmplte = 0;
-		EnemyDamage.temp2 = 0;
+		EnemyDamage.killToComplete = 0;
+		EnemyDamage.totalScore = 0;
 		EnemyDamage.aimdead = false;
 		EnemyDamage.timeaimdead = false;
 		sniper_EnemyDamage.Killed = 0;
-		sniper_EnemyDamage.temp2 = 0;
+		sniper_EnemyDamage.totalScore = 0;
 		Input.touchCount = 0;
 	}
 
@@ -166,8 +166,8 @@ public class GameTests {
 		enemy.ApplyDamage(60f);
 		Assert.Equal(0f, enemy.hitPoints);
 		Assert.Equal(1, EnemyDamage.Killed);
-		Assert.Equal(1, EnemyDamage.killTocmplte);
-		Assert.Equal(10, EnemyDamage.temp2);
+		Assert.Equal(1, EnemyDamage.killToComplete);
+		Assert.Equal(10, EnemyDamage.totalScore);
 		Assert.True(EnemyDamage.aimdead && enemy.dead);
 		enemy.ApplyDamage(60f);
 		Assert.Equal(1, EnemyDamage.Killed);
@@ -222,7 +222,7 @@ public class GameTests {
 		sniper.ApplyDamage(150f);
 		Run(0.02f);
 		Assert.False(sniper.gameObject);
-		Assert.Equal(5f, sniper_EnemyDamage.temp2);
+		Assert.Equal(5f, sniper_EnemyDamage.totalScore);
 		Assert.Equal(1f, Scene.objects.Single(go => go.name == "Ragdoll" && go.activeSelf).transform.position.x);
 		GameObject copy = Scene.objects.Single(go => go.name == "Sniper");
 		Assert.Equal(10f, copy.transform.position.x);
